@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace CydeMex.Utilities.Tests
+{
+	public class RuntimeTests : MonoBehaviour
+	{
+	}
+}
