@@ -1,0 +1,4 @@
+namespace CydeMex.Utilities
+{
+    public delegate void GenericAction<T>(T item);
+}

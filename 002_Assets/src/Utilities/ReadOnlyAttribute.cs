@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace CydeMex.Utilities
+{
+    // shows a field greyed out in the inspector; only the editor reads it
+    public class ReadOnlyAttribute : PropertyAttribute { }
+}
