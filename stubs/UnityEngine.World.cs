@@ -105,14 +105,24 @@ namespace UnityEngine
         internal Vector3 middle => transform.position + center;
 
         // the mouse hits it when the point is inside its outline seen along z
-        internal bool Under(Vector3 point) => Mathf.Abs(point.x - middle.x) <= extent.x / 2 && Mathf.Abs(point.y - middle.y) <= extent.y / 2;
+        internal bool Under(Vector3 point)
+        {
+            Vector3 gap = Gap(point);
+            return gap.x <= 0 && gap.y <= 0;
+        }
 
         internal bool Meets(Vector3 point, float radius)
         {
-            float dx = System.Math.Max(Mathf.Abs(point.x - middle.x) - extent.x / 2, 0);
-            float dy = System.Math.Max(Mathf.Abs(point.y - middle.y) - extent.y / 2, 0);
-            float dz = System.Math.Max(Mathf.Abs(point.z - middle.z) - extent.z / 2, 0);
-            return dx * dx + dy * dy + dz * dz <= radius * radius;
+            Vector3 gap = Gap(point);
+            gap = new Vector3(System.Math.Max(gap.x, 0), System.Math.Max(gap.y, 0), System.Math.Max(gap.z, 0));
+            return gap.magnitude <= radius;
+        }
+
+        // how far the point lies outside the box on each axis (negative inside)
+        private Vector3 Gap(Vector3 point)
+        {
+            Vector3 offset = point - middle, size = extent;
+            return new Vector3(Mathf.Abs(offset.x) - size.x / 2, Mathf.Abs(offset.y) - size.y / 2, Mathf.Abs(offset.z) - size.z / 2);
         }
     }
 
