@@ -91,7 +91,7 @@ public static class GameScene
     private static GameObject EatTask(string name, bool auto)
     {
         var task = Obj(name, routine.gameObject, active: false);
-        Add<Eat>(task, ("eatFrames", Frames("Chew", task, 4)), ("numChews", auto ? 1 : 4), ("routine", routine), ("autoComplete", auto), ("chew", "event:/Chew"));
+        Add<Eat>(task, ("eatFrames", Frames("Chew", task, 4)), ("routine", routine), ("autoComplete", auto), ("chew", "event:/Chew"));
         var prompt = Obj("Prompt", task, 4);
         Add<AlternatingPressTutorial>(prompt, ("keyDown", Sprite("KeyDown", prompt, 0, -1).GetComponent<SpriteRenderer>()), ("keyUp", Sprite("KeyUp", prompt, 0, 1).GetComponent<SpriteRenderer>()));
         return task;

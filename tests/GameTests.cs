@@ -74,7 +74,7 @@ public class GameTests
 
         // each later task played itself: its sounds came once more a loop
         Assert.Equal(1 + 10, Count(played, "sound: event:/Alarm/Button"));
-        Assert.Equal(4 + 4, Count(played, "sound: event:/Chew"));
+        Assert.Equal(4 + 4 * 4, Count(played, "sound: event:/Chew"));
         Assert.Equal(6 + 4 * 6, Count(played, "sound: event:/Sheep/Bleat"));
         Assert.Equal(3 + 2, Count(played, "sound: event:/Swipe"));
     }
@@ -260,7 +260,8 @@ public class GameTests
             Assert.NotNull(Player.Seen("Breath7"));
             Assert.Equal(1.2f, Player.Seen("Torso").localScale.x, 2);
             Assert.Equal(1.3f, Y("Head"), 2);
-            exhaled = player.Do("up") + player.Watch(1);
+            // a click while breathing out leaves the exhale to finish
+            exhaled = player.Do("up", "wait 0.1", "down", "up") + player.Watch(1);
             Assert.Contains("sound: event:/Breath/Exhale start", exhaled);
             Assert.Contains("+Breath11", exhaled);
             Assert.Equal(breath == 3, exhaled.Contains("+MainMenu"));

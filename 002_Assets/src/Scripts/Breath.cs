@@ -114,8 +114,8 @@ public class Breath : MonoBehaviour
             scaleTorsoCoroutine = StartCoroutine(TorsoInhale());
         }
 
-        // keyup
-        if(Input.GetMouseButtonUp(0)){
+        // keyup and haven't started exhaling yet
+        if(!isExhaling && Input.GetMouseButtonUp(0)){
             // if another coroutine is running, stop it
             if(breathCoroutine != null){
                 StopCoroutine(breathCoroutine);

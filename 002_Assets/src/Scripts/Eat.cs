@@ -105,6 +105,12 @@ public class Eat : MonoBehaviour
                     routine.CompleteTask(); // spaghetti code -- advances to next task
                     break;
                 }
+
+                if(autoComplete){ // chew back up by itself
+                    yield return wait;
+                    chewCoroutine = StartCoroutine(ChewUp());
+                    break;
+                }
             }else{
                 yield return wait;
             }
@@ -125,6 +131,12 @@ public class Eat : MonoBehaviour
 
                 if(++chewCount >= numChews){
                     routine.CompleteTask(); // spaghetti code -- advances to next task
+                    break;
+                }
+
+                if(autoComplete){ // chew back down by itself
+                    yield return wait;
+                    chewCoroutine = StartCoroutine(ChewDown());
                     break;
                 }
             }else{
