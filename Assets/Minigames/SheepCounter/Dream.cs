@@ -28,14 +28,14 @@ public class Dream : MonoBehaviour
         numSheep++;
         if (numSheep >= sheepCount)
         {
-            foreach (var sheep in sheep)
+            foreach (var s in sheep)
                 {
-                    if (sheep.HasNotBeenCounted)
+                    if (s.HasNotBeenCounted)
                     {
-                        if (isAutoDream && sheep == this.sheep[0])
-                            sheep.Poof();
+                        if (isAutoDream && s == sheep[0])
+                            s.Poof();
                         else
-                            sheep.Poof();
+                            s.Poof();
                     }   
                 }
                 
